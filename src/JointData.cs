@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class JointData : ScriptableObject
+{
+    public string BreakEventName;
+    public float BreakForce = Mathf.Infinity;
+}
