@@ -1,0 +1,7 @@
+public enum SurfaceType
+{
+	Grass,
+	Dirt,
+	Wood,
+	Concrete
+}

@@ -1,0 +1,6 @@
+public enum TileMode
+{
+	None,
+	Lock,
+	Tile
+}
