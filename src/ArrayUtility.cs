@@ -17,9 +17,7 @@ public static class ArrayUtility
 	{
 		for ( int i = 0; i < array.Length; i++ )
 		{
-			// This compares references, not Equals, so boxed value types and separately built
-			// strings do not match.
-			if ( array.GetValue(i) == element )
+			if ( object.Equals(array.GetValue(i), element) )
 			{
 				return i;
 			}

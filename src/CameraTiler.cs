@@ -54,13 +54,13 @@ public class CameraTiler : Populator
 		// camera corners are calculated relative to the camera
 		if (TargetCamera.orthographic)
 		{
-			m_corners[0] = new Vector3(-TargetCamera.orthographicSize * TargetCamera.aspect, TargetCamera.orthographicSize);
-			m_corners[2] = new Vector3(TargetCamera.orthographicSize * TargetCamera.aspect, -TargetCamera.orthographicSize);
+			m_corners[0] = new Vector3(-TargetCamera.orthographicSize * TargetCamera.aspect, -TargetCamera.orthographicSize);
+			m_corners[2] = new Vector3(TargetCamera.orthographicSize * TargetCamera.aspect, TargetCamera.orthographicSize);
 		}
 		else
 		{
-			// Takes the frustum slice at distance camera z minus MaxZ.
-			TargetCamera.CalculateFrustumCorners(TargetCamera.rect, TargetCamera.transform.position.z - MaxZ, Camera.MonoOrStereoscopicEye.Mono, m_corners);
+			// Takes the frustum slice at the furthest child, MaxZ minus camera z from the camera.
+			TargetCamera.CalculateFrustumCorners(TargetCamera.rect, MaxZ - TargetCamera.transform.position.z, Camera.MonoOrStereoscopicEye.Mono, m_corners);
 		}
 
 		// set corners to be relative to this object.

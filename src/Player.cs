@@ -47,6 +47,7 @@ public class Player : MonoBehaviour, IMoverController
 	void Start ()
     {
         EquipWeapon(1, false);
+        SingletonBehavior<CameraController>.Instance.Track(gameObject);
         // m_currentHealth starts at 0, so this set never counts as a death and no fade starts.
         CurrentHealth = StartingHealth;
      }
