@@ -261,12 +261,12 @@ public class Scene
 
 		for (int frame = 0; frame < frames; frame++)
 		{
-			StayInTriggers();
-			if (frame == 0)
+			Engine.Frame(FrameTime, () =>
 			{
+				StayInTriggers();
 				actions.ForEach(action => action());
-			}
-			Engine.Frame(FrameTime);
+				actions.Clear();
+			});
 		}
 		return State();
 	}
