@@ -168,9 +168,9 @@ public class Player : MonoBehaviour, IMoverController
     {
         if(Inventory.ItemQuantities[(int)ItemType.Health] > 0)
         {
-            // Spends one health item per heal.
+            // Spends one health item per heal; health stops at MaxHealth.
             Inventory.ItemQuantities[(int)ItemType.Health]--;
-            CurrentHealth += HealAmount;
+            CurrentHealth = Mathf.Min(CurrentHealth + HealAmount, MaxHealth);
             HealPlayer.PlayHealSelf();
         }
     }

@@ -5,6 +5,9 @@ public class PlayerSmogListener : PeriodicBehavior
     public float DPS = 5;
     public GameObject Warning;
 
+    // Smog triggers the player is inside, so leaving one of two overlapping triggers keeps the warning.
+    private int m_smogTriggers = 0;
+
     protected override void Start()
     {
         base.Start();
@@ -16,6 +19,7 @@ public class PlayerSmogListener : PeriodicBehavior
     {
         if (collision.gameObject.GetComponent<SmogController>())
         {
+            m_smogTriggers++;
             Warning.SetActive(true);
         }
     }
@@ -33,7 +37,7 @@ public class PlayerSmogListener : PeriodicBehavior
     {
         if (collision.gameObject.GetComponent<SmogController>())
         {
-            Warning.SetActive(false);
+            Warning.SetActive(--m_smogTriggers > 0);
         }
     }
 }

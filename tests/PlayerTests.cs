@@ -93,9 +93,10 @@ public class PlayerTests
 		scene.Run("heal");
 		Assert.Equal(100, Player.Instance.CurrentHealth);
 
+		Player.Instance.CurrentHealth = 90;
 		scene.Run("touch Medkit");
 		scene.Run("heal");
-		Assert.Equal(120, Player.Instance.CurrentHealth);
+		Assert.Equal(100, Player.Instance.CurrentHealth);
 		Assert.Equal(0, Player.Instance.Inventory.ItemQuantities[(int)ItemType.Health]);
 		Assert.Single(Events(), "Heal_Self");
 	}
