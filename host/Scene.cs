@@ -379,7 +379,7 @@ public class Scene
 		return string.Format(CultureInfo.InvariantCulture,
 			"frame {0} | player {1} rotation {2:F1} health {3:F1} | town {4:F1} | inventory {5} | slot {6} | warning {7} | prompt {8} | camera {9} | fade {10:F2} | events: {11}",
 			Time.frameCount, (Vector2)player.transform.position, player.RigidBody.rotation, player.CurrentHealth,
-			SingletonBehavior<TownManager>.Instance.CurrentHealth, string.Join(", ", inventory),
+			TownManager.Instance.CurrentHealth, string.Join(", ", inventory),
 			Array.FindIndex(player.Weapons, w => w && w.activeSelf), Find("SmogWarning").activeSelf ? "shows" : "hidden",
 			Find("Tutorial").GetComponent<SpriteRenderer>().enabled ? "shows" : "hidden",
 			(Vector2)Find("Camera").transform.position, Find("Fader").GetComponent<CanvasGroup>().alpha,

@@ -19,15 +19,15 @@ public class CriticalWorldJoint : WorldJoint2D
         base.OnDestroy();
         Instances.Remove(this);
         // The controller may already be destroyed when this one is.
-        if(SingletonBehavior<SmogController>.Instance)
+        if(SmogController.Instance)
         {
-            SingletonBehavior<SmogController>.Instance.CheckStop();
+            SmogController.Instance.CheckStop();
         }
     }
 
     protected override void BreakJoint()
     {
         base.BreakJoint();
-        SingletonBehavior<SmogController>.Instance.CheckStop();
+        SmogController.Instance.CheckStop();
     }
 }

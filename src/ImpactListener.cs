@@ -14,7 +14,7 @@ public class ImpactListener : PeriodicBehavior
         if (collision.relativeVelocity.magnitude > 2)
         {
             PhysicsMaterial2D otherMat = collision.otherCollider.sharedMaterial;
-            SingletonBehavior<RealImpactsAudioPlayer>.Instance.Play(otherMat);
+            RealImpactsAudioPlayer.Instance.Play(otherMat);
         }
     }
 }

@@ -47,7 +47,7 @@ public class Player : MonoBehaviour, IMoverController
 	void Start ()
     {
         EquipWeapon(1, false);
-        SingletonBehavior<CameraController>.Instance.Track(gameObject);
+        CameraController.Instance.Track(gameObject);
         // m_currentHealth starts at 0, so this set never counts as a death and no fade starts.
         CurrentHealth = StartingHealth;
      }
@@ -77,8 +77,8 @@ public class Player : MonoBehaviour, IMoverController
                 // does not queue extra respawns.
                 if (prevHealth > 0 && m_currentHealth <= 0)
                 {
-                    SingletonBehavior<Fader>.Instance.OnFadeFinished += Respawn;
-                    SingletonBehavior<Fader>.Instance.FadeOut(2.0f);
+                    Fader.Instance.OnFadeFinished += Respawn;
+                    Fader.Instance.FadeOut(2.0f);
                 }
             }
         }
@@ -137,7 +137,7 @@ public class Player : MonoBehaviour, IMoverController
     {
         get
         {
-            return (CurrentHealth > 0 && SingletonBehavior<TownManager>.Instance.CurrentHealth > 0);
+            return (CurrentHealth > 0 && TownManager.Instance.CurrentHealth > 0);
         }
     }
 
@@ -155,13 +155,13 @@ public class Player : MonoBehaviour, IMoverController
     {
         // Moved first, so ForceSnap centres on the spawn point.
         transform.position = SpawnPoint.position;
-        SingletonBehavior<CameraController>.Instance.ForceSnap();
+        CameraController.Instance.ForceSnap();
         CurrentHealth = MaxHealth;
         // Unsubscribed here, so the fade-in finishing does not respawn again.
-        SingletonBehavior<Fader>.Instance.OnFadeFinished -= Respawn;
-        SingletonBehavior<Fader>.Instance.FadeIn(0.5f);
+        Fader.Instance.OnFadeFinished -= Respawn;
+        Fader.Instance.FadeIn(0.5f);
         // Each death costs the town PlayerDeathHealthPenalty.
-        SingletonBehavior<TownManager>.Instance.CurrentHealth -= SingletonBehavior<TownManager>.Instance.PlayerDeathHealthPenalty;
+        TownManager.Instance.CurrentHealth -= TownManager.Instance.PlayerDeathHealthPenalty;
     }
 
     void TryHealSelf()

@@ -21,13 +21,13 @@ public class PlayerTests
 		Assert.True(body.velocity.x > 0 && body.velocity.y > 0);
 		Assert.True(Player.Instance.transform.position.x > 0);
 
-		SingletonBehavior<TownManager>.Instance.CurrentHealth = 0;
+		TownManager.Instance.CurrentHealth = 0;
 		var velocity = body.velocity;
 		scene.Run("right fire");
 		Assert.Equal(velocity, body.velocity);
 		Assert.DoesNotContain("Fist_Swing", Events());
 
-		SingletonBehavior<TownManager>.Instance.CurrentHealth = 100;
+		TownManager.Instance.CurrentHealth = 100;
 		Player.Instance.CurrentHealth = 0;
 		scene.Run("right");
 		Assert.Equal(velocity, body.velocity);
@@ -121,7 +121,7 @@ public class PlayerTests
 		Assert.Equal(100, player.CurrentHealth);
 		scene.Run("wait 31");
 		Assert.Equal(0, fade.alpha);
-		Assert.Equal(90, SingletonBehavior<TownManager>.Instance.CurrentHealth);
+		Assert.Equal(90, TownManager.Instance.CurrentHealth);
 	}
 
 	[Fact]

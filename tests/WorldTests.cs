@@ -116,7 +116,7 @@ public class WorldTests
 	public void FaderFadesAndFinishesOnce()
 	{
 		var scene = new Scene();
-		var fader = SingletonBehavior<Fader>.Instance;
+		var fader = Fader.Instance;
 		var fade = fader.GetComponent<CanvasGroup>();
 		int finished = 0;
 		fader.OnFadeFinished += () => finished++;
