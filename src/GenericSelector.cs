@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The parent selector that listeners find: setting a new SelectedObject calls its subscribers.
 /// </summary>
-public class GenericSelector<T> : PeriodicBehavior, ISelectA<T>
+public class GenericSelector<T> : PeriodicBehavior, ISelector<T>
 {
 	private T m_selectedObject;
 

@@ -13,9 +13,9 @@ public class SelectorListenerBehavior<T, U> : PeriodicBehavior
 	/// <summary>
 	/// Null until FindParentSelectors finds a parent, and cleared again in OnDisable.
 	/// </summary>
-	private ISelectA<T> m_parentSelector1;
+	private ISelector<T> m_parentSelector1;
 
-	private ISelectA<U> m_parentSelector2;
+	private ISelector<U> m_parentSelector2;
 
 	public event Action<T> ParentSelectionChangedEvent1;
 

@@ -7,16 +7,16 @@ using UnityEngine;
 public class SelectorListenerBehavior<T> : PeriodicBehavior
 {
 	/// <summary>
-	/// Finds the nearest ISelectA up the parent chain, starting at the component's own object only
+	/// Finds the nearest ISelector up the parent chain, starting at the component's own object only
 	/// when allowSelfParent and never taking the component itself. Moves the onChanged subscription
 	/// to it and calls onChanged once, so the listener takes the current selection.
 	/// </summary>
-	public static void FindParentSelector(Component component, ref ISelectA<T> selector, Action onChanged, bool allowSelfParent)
+	public static void FindParentSelector(Component component, ref ISelector<T> selector, Action onChanged, bool allowSelfParent)
 	{
-		ISelectA<T> found = null;
+		ISelector<T> found = null;
 		for (var t = allowSelfParent ? component.transform : component.transform.parent; t && found == null; t = t.parent)
 		{
-			foreach (var candidate in t.GetComponents<ISelectA<T>>())
+			foreach (var candidate in t.GetComponents<ISelector<T>>())
 			{
 				if (!ReferenceEquals(candidate, component))
 				{

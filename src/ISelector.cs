@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Something with a selected object that tells its subscribers when the selection changes.
 /// </summary>
-public interface ISelectA<T>
+public interface ISelector<T>
 {
 	T SelectedObject { get; }
 
