@@ -59,8 +59,7 @@ public static class BinaryWriterUtility
 	{
 		// Byte layout matches ReadColor32: r=255 with a=255 gives 0xFF0000FF, which is negative as
 		// an int.
-		int num = (color.r | color.g << 8 | color.b << 16 | color.a << 24);
-		writer.Write(num);
+		writer.Write(color.r | color.g << 8 | color.b << 16 | color.a << 24);
 	}
 
 	public static void Write( this BinaryWriter writer, Guid guid )

@@ -67,9 +67,9 @@ public class CameraTiler : Populator
 		Vector3 positionOffset = TargetCamera.transform.position;
 		// Corners become relative to this object, matching the local positions set on the copies.
 		positionOffset -= transform.position;
-		Vector3 cornerPosition = m_corners[2] + positionOffset;
+		Vector3 corner2Position = m_corners[2] + positionOffset;
 		Vector3 corner0Position = m_corners[0] + positionOffset;
-		Vector2 viewSize = new Vector2(Mathf.Abs(corner0Position.x - cornerPosition.x), Mathf.Abs(corner0Position.y - cornerPosition.y));
+		Vector2 viewSize = new Vector2(Mathf.Abs(corner0Position.x - corner2Position.x), Mathf.Abs(corner0Position.y - corner2Position.y));
 
 		Vector2Int topLeftCell = new Vector2Int(
 			Mathf.FloorToInt(corner0Position.x / TileSize.x),
